@@ -171,9 +171,8 @@ public class TimeForShowAlert : MonoBehaviour
 			}			
 			DisableCollider(false);
 			Description.text = String.Empty;
-			// StopCoroutine with a new enumerator does not stop the icon loop that was already
-			// running.
-			StopCoroutine(AnimationSwitchPicture());
+			// Stops the running icon loop, with every nested step of it.
+			StopAllCoroutines();
 		}
 	}
 	/// <summary>

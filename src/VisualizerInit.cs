@@ -183,13 +183,13 @@ public class VisualizerInit : MonoBehaviour {
 				temp.GetComponent<UISprite>().bottomAnchor.relative=0.01f+(j)*A_Grid_step_hight;
 				temp.GetComponent<UISprite>().topAnchor.relative=0.01f+(j+1)*A_Grid_step_hight;
 				float A_color;
-				if (V_xnum==1){
+				if (V_ynum==1){
 					A_color=1;
 				}
 				else{
 					// Brightness peaks at the middle row and falls to V_dark at the first and last
 					// rows. Example with V_ynum = 5 and V_dark = 0.4: rows 0-4 get 0.4, 0.7, 1,
-					// 0.7, 0.4. The guard tests V_xnum, while the divisor uses V_ynum - 1.
+					// 0.7, 0.4.
 					A_color= V_dark+(1-V_dark)*(1-Mathf.Abs((V_ynum-1)-j*2)/(float)(V_ynum-1));
 				}
 				temp.GetComponent<UISprite>().color=new Vector4(

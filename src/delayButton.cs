@@ -16,16 +16,16 @@ public class delayButton : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The ad check runs on both press and release. changecolor true means delay is off, so the
-	/// first press turns it on.
+	/// The ad shows only on press. changecolor true means delay is off, so the first press turns
+	/// it on.
 	/// </summary>
 	void OnPress(bool pressed)
 	{
-		if (!control.recing)
-			TimeForShowAlert.ADS_Show();
-
 		if (pressed)
 		{
+			if (!control.recing)
+				TimeForShowAlert.ADS_Show();
+
 			if (changecolor)
 			{
 				EffectRack.delay_enabled = true;
