@@ -236,7 +236,7 @@ public class TimeForShowAlert : MonoBehaviour
 	private IEnumerator AnimationSwitchPicture()
 	{
 		// Steps through the frames every TimeDelay seconds, wrapping to 0. Each step starts a
-		// nested coroutine, so the chain never ends.
+		// nested coroutine, so the chain runs until closing stops it.
 		AnimationIcon.mainTexture = ArrayTexture[num];
 		yield return new WaitForSeconds(TimeDelay);
 		if(num < ArrayTexture.Count - 1) 
