@@ -130,8 +130,8 @@ public class TimeForShowAlert : MonoBehaviour
 				yield return null;
 			}
 
-			// Buttons take clicks only once fully visible, so a tap during the fade cannot close
-			// or buy.
+			// Buttons take clicks only once fully visible, and closing turns them off before its
+			// fade, so a tap during either fade cannot close or buy.
 			DisableCollider(true);			
 			StateClick = true;
 			
@@ -159,6 +159,7 @@ public class TimeForShowAlert : MonoBehaviour
 		}
 		else
 		{
+			DisableCollider(false);
 			while (PanelAlert.alpha > 0)
 			{
 				PanelAlert.alpha -= SpeedForAlpha;
@@ -169,9 +170,8 @@ public class TimeForShowAlert : MonoBehaviour
 				PanelAlert.transform.GetChild(0).GetComponent<UITexture>().alpha -= SpeedForAlpha;
 				yield return null;
 			}			
-			DisableCollider(false);
 			Description.text = String.Empty;
-			// Stops the running icon loop, with every nested step of it.
+			// Stops the running icon loop.
 			StopAllCoroutines();
 		}
 	}
@@ -183,6 +183,7 @@ public class TimeForShowAlert : MonoBehaviour
 		UnityEngine.Debug.Log("BuyNoAds");
 		StartCoroutine(AnimShowAlert(false));
 		PanelShop.GetComponent<Shop>().BuyNoAds();
+		StateClick = false;
 		Reset();
 	}
 	/// <summary>
@@ -235,19 +236,19 @@ public class TimeForShowAlert : MonoBehaviour
 	}
 	private IEnumerator AnimationSwitchPicture()
 	{
-		// Steps through the frames every TimeDelay seconds, wrapping to 0. Each step starts a
-		// nested coroutine, so the chain runs until closing stops it.
-		AnimationIcon.mainTexture = ArrayTexture[num];
-		yield return new WaitForSeconds(TimeDelay);
-		if(num < ArrayTexture.Count - 1) 
-		{ 
-			num++; 
-		} else 
-		{ 
-			num = 0; 
+		// Steps through the frames every TimeDelay seconds, wrapping to 0, until closing stops it.
+		while (true)
+		{
+			AnimationIcon.mainTexture = ArrayTexture[num];
+			yield return new WaitForSeconds(TimeDelay);
+			if(num < ArrayTexture.Count - 1) 
+			{ 
+				num++; 
+			} else 
+			{ 
+				num = 0; 
+			}
 		}
-		
-		yield return StartCoroutine(AnimationSwitchPicture());
 	}
 	private void LoadInArrayTexture()
 	{
@@ -312,6 +313,12 @@ public class TimeForShowAlert : MonoBehaviour
 		EventDelegate.Add(CrossExit       .onClick, 	    Close);
 		EventDelegate.Add(Buy             .onClick, 	  BuyInApp);
 		EventDelegate.Add(GetPro		  .onClick,   GetPro_Url);
+	}
+
+	private void OnDestroy ()
+	{
+		AlraTec.Ad.Interstitial.Finished -= Reset;
+		AlraTec.Ad.Interstitial.VideoFinished -= Reset;
 	}
 
 	private void OnApplicationFocus(bool isFocus)

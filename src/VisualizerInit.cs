@@ -74,9 +74,9 @@ public class VisualizerInit : MonoBehaviour {
 			numberleft=AudioListener.GetSpectrumData(numSamples, 0, FFTWindow.BlackmanHarris);
 			numberright=AudioListener.GetSpectrumData(numSamples, 1, FFTWindow.BlackmanHarris); 
 		}
-		// Only element 0 is checked for null. Every element must carry an AudioSource, because the
-		// loop reads each one.
-		if (Obj_aud_sor[0]!=null){ //Если есть источники, то записываем их данные в спектр
+		// An empty array means no sources; otherwise only element 0 is checked for null. Every
+		// element must carry an AudioSource, because the loop reads each one.
+		if (Obj_aud_sor.Length!=0 && Obj_aud_sor[0]!=null){ //Если есть источники, то записываем их данные в спектр
 			for (int i=0;i<Obj_aud_sor.Length;i++){
 				V_sources_num++;  //Перебираем источники, увеличиваем количество источников звуков
 				float[] numberleftsour = Obj_aud_sor[i].GetComponent<AudioSource>().GetSpectrumData(numSamples, 0, FFTWindow.BlackmanHarris);

@@ -269,9 +269,9 @@ public class control : MonoBehaviour
 
         AudioType type;
 
-        // The extension is taken after the last dot and compared case-sensitively, so "MP3", or a
-        // path with no dot, gives UNKNOWN.
-        switch (path.Substring(path.LastIndexOf(".") + 1))
+        // The extension is taken after the last dot in lower case, so "MP3" reads as "mp3"; a
+        // path with no dot gives UNKNOWN.
+        switch (path.Substring(path.LastIndexOf(".") + 1).ToLower())
         {
             case "mp3":
                 type = AudioType.MPEG;
@@ -287,8 +287,8 @@ public class control : MonoBehaviour
         if (www.error == null)
         {
 
-            // The clip is assigned as a stream before the download completes, and EventTime
-            // immediately refreshes the total time label.
+            // The clip is assigned as a stream before it is ready; EventTime pauses the old
+            // playback at once and runs again below to show the total time of the ready clip.
             snd.GetComponent<AudioSource>().clip = www.GetAudioClip(false, true, type);
             EventTime();
             while (www.progress < 1)
@@ -304,6 +304,7 @@ public class control : MonoBehaviour
             {
                 yield return new WaitForEndOfFrame();
             }
+            EventTime();
 
             if (www.progress == 1)
             {

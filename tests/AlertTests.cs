@@ -29,6 +29,8 @@ public class AlertTests : SceneTest
         Texture frame = Icon;
         Do("wait 0.1");
         Assert.NotSame(frame, Icon);
+        Do("wait 4");
+        Assert.Single(Scene.Alert.routines);
     }
 
     [Theory]
@@ -50,13 +52,13 @@ public class AlertTests : SceneTest
     }
 
     [Fact]
-    public void BuyLeavesAdsOnWhileUnpaid()
+    public void BuyLeavesAdsOnWhileUnpaid_AndShowsNoAdvertOnTheNextCall()
     {
         OpenPopup();
         Do("tap Buy", "wait 5");
         Assert.False(AlraTec.Ad.Banner.IsAdDisabled());
         Do("alert");
-        Assert.Equal(2, adverts);
+        Assert.Equal(1, adverts);
     }
 
     [Fact]

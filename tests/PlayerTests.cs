@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -24,14 +23,9 @@ public class PlayerTests : SceneTest
         Assert.Equal("00:01", Scene.Player.TimerTrack.text);
         Assert.Equal(Data("short.wav"), Track.clip.name);
 
-        string upper = Path.Combine(Path.GetTempPath(), "long.MP3");
-        File.Copy(Data("long.mp3"), upper, true);
-        foreach (string path in new[] { "/no/such/file.wav", upper })
-        {
-            Do("open " + path);
-            Assert.Equal(Data("short.wav"), Track.clip.name);
-            Assert.Equal("00:01", Scene.Player.TimerTrack.text);
-        }
+        Do("open /no/such/file.wav");
+        Assert.Equal(Data("short.wav"), Track.clip.name);
+        Assert.Equal("00:01", Scene.Player.TimerTrack.text);
     }
 
     [Fact]

@@ -25,6 +25,14 @@ public class VisualizerTests : SceneTest
         Assert.True(Column(3) < raised / 2);
     }
 
+    [Fact]
+    public void TheListenerAloneMovesTheBars()
+    {
+        Start(() => Scene.Visualizer.Obj_aud_sor = new GameObject[0]);
+        Do("tap PlayBtnColl", "wait 0.5");
+        Assert.True(Column(3) > 4);
+    }
+
     [Theory]
     [InlineData(false, false, 16 * 8)]
     [InlineData(false, true, 16)]
