@@ -85,7 +85,7 @@ public class CreateUIPanel : MonoBehaviour {
 		RectHandle.sizeDelta = new Vector2(-5, -5);
 		Image Imghandle = Handle.GetComponent<Image>();
 		Imghandle.color = new Color(0,1,0,0.5f);
-		Handle.GetComponent<RectTransform>().sizeDelta = new Vector2(5, 5);
+		RectHandle.sizeDelta = new Vector2(5, 5);
 		//-----------------ScaleWindows---------------------
 		ScaleWindows = new GameObject("ScaleWindows",typeof(RectTransform),typeof(EventTrigger),
 			typeof(CanvasRenderer),typeof(Image));
@@ -98,8 +98,8 @@ public class CreateUIPanel : MonoBehaviour {
 		// equals sizeDelta, so the 30x30 handle centres at (-500+15, -250+15) = (-485, -235), the
 		// panel's bottom-left corner.
 		RectScaleWindows.anchoredPosition3D = new Vector3(-RectScrollRect.rect.width+15,-RectScrollRect.rect.height+15,0);
-		Image ImgPointland = ScaleWindows.GetComponent<Image>();
-		ImgPointland.color = new Color(1,1,1,0);
+		Image ImgScaleWindows = ScaleWindows.GetComponent<Image>();
+		ImgScaleWindows.color = new Color(1,1,1,0);
 		//-----------------Setting---------------------
 		GameObject BtnSetting = new GameObject("BtnSetting",	typeof(Image),
 			typeof(Button));
@@ -154,11 +154,11 @@ public class CreateUIPanel : MonoBehaviour {
 		BtnClose.transform.SetParent(SettingPanel.transform);
 		Text BtnCloseText = BtnClose.GetComponent<Text>();
 		Button BtnCloseButton = BtnClose.GetComponent<Button>();
-		RectTransform save = BtnClose.GetComponent<RectTransform>();
-		save.anchorMax = new Vector2 (1, 1);
-		save.anchorMin = new Vector2 (1, 1);
-		save.sizeDelta = new Vector2 (30, 30);
-		save.anchoredPosition3D = new Vector3 (-15, -15, 0);
+		RectTransform RectBtnClose = BtnClose.GetComponent<RectTransform>();
+		RectBtnClose.anchorMax = new Vector2 (1, 1);
+		RectBtnClose.anchorMin = new Vector2 (1, 1);
+		RectBtnClose.sizeDelta = new Vector2 (30, 30);
+		RectBtnClose.anchoredPosition3D = new Vector3 (-15, -15, 0);
 		BtnCloseText.text = "X";
 		Font btnFts = Resources.GetBuiltinResource<Font>("Arial.ttf");
 		BtnCloseText.font = btnFts; 
@@ -174,14 +174,14 @@ public class CreateUIPanel : MonoBehaviour {
 		BtnSave.transform.SetParent(SettingPanel.transform);
 		Text BtnSaveText = BtnSave.GetComponent<Text>();
 		Button BtnSaveButton = BtnSave.GetComponent<Button>();
-		RectTransform close = BtnSave.GetComponent<RectTransform>();
-		close.anchorMax = new Vector2 (1, 1);
-		close.anchorMin = new Vector2 (1, 1);
-		close.sizeDelta = new Vector2 (60, 30);
-		close.anchoredPosition3D = new Vector3 (-70, -15, 0);
+		RectTransform RectBtnSave = BtnSave.GetComponent<RectTransform>();
+		RectBtnSave.anchorMax = new Vector2 (1, 1);
+		RectBtnSave.anchorMin = new Vector2 (1, 1);
+		RectBtnSave.sizeDelta = new Vector2 (60, 30);
+		RectBtnSave.anchoredPosition3D = new Vector3 (-70, -15, 0);
 		BtnSaveText.text = "Save";
-		Font BtnCloseFts = Resources.GetBuiltinResource<Font>("Arial.ttf");
-		BtnSaveText.font = BtnCloseFts; 
+		Font BtnSaveFts = Resources.GetBuiltinResource<Font>("Arial.ttf");
+		BtnSaveText.font = BtnSaveFts; 
 		BtnSaveText.lineSpacing = 1;
 		BtnSaveText.color = new Color (0, 0, 0, 1);
 		BtnSaveText.alignment = TextAnchor.MiddleCenter;
@@ -219,7 +219,7 @@ public class CreateUIPanel : MonoBehaviour {
 
 		Image CheckmarkImage = Checkmark.GetComponent<Image> ();
 		CheckmarkImage.GetComponent<RectTransform> ().sizeDelta = new Vector2 (10, 10);
-		CheckmarkImage.GetComponent<Image> ().color = new Color(0, 0, 0, 1);
+		CheckmarkImage.color = new Color(0, 0, 0, 1);
 		CheckmarkImage.type = Image.Type.Simple;
 
 
@@ -227,13 +227,12 @@ public class CreateUIPanel : MonoBehaviour {
 		BackgroundImage.type = Image.Type.Sliced;
 		Background.GetComponent<RectTransform> ().sizeDelta = new Vector2 (10, 10);
 
-		RectTransform RectMyLabel = textSetting.GetComponent<RectTransform>();
-		RectMyLabel.anchorMin = new Vector2 (1,0.5f);
-		RectMyLabel.anchorMax = new Vector2 (1,0.5f);
-		RectMyLabel.sizeDelta = new Vector2 (90,30);
+		labelRect.anchorMin = new Vector2 (1,0.5f);
+		labelRect.anchorMax = new Vector2 (1,0.5f);
+		labelRect.sizeDelta = new Vector2 (90,30);
 		// Anchored to the toggle's right middle: a centre at +50 with width 90 makes the label
 		// span 5 to 95 past the 30-wide toggle.
-		RectMyLabel.anchoredPosition3D = new Vector3 (50,0,0);
+		labelRect.anchoredPosition3D = new Vector3 (50,0,0);
 
 		Toggle ToggleToggle = Toggle.GetComponent<Toggle>();
 		ToggleToggle.transition = Selectable.Transition.ColorTint;
@@ -297,7 +296,7 @@ public class CreateUIPanel : MonoBehaviour {
 
 
 
-		TextLoG.GetComponent<Text> ().raycastTarget = false;
+		TextLoGText.raycastTarget = false;
 		imgUILog.raycastTarget = false;
 
 		return UILoG;
