@@ -142,8 +142,6 @@ public class control : MonoBehaviour
     /// </summary>
     private string TimeTrack(AudioSource AS, bool RealTime)
     {
-        string txt = string.Empty;
-
         if (!RealTime)
         {
             mm = 0;
@@ -159,7 +157,7 @@ public class control : MonoBehaviour
         }
 
 
-        return txt = ((int)mm).ToString("00") + ":" + ((int)ss).ToString("00");
+        return ((int)mm).ToString("00") + ":" + ((int)ss).ToString("00");
     }
 
     /// <summary>
@@ -185,7 +183,7 @@ public class control : MonoBehaviour
             // recording stops.
             GameObject.Find("PlayBtnColl").GetComponent<UIButton>().enabled = false;
             playing = false;
-            snd.gameObject.GetComponent<AudioSource>().Stop();
+            snd.GetComponent<AudioSource>().Stop();
             state = "stop";
             recs.GetComponent<UISprite>().spriteName = "btn_mic_stop@3x";
         }
@@ -194,7 +192,7 @@ public class control : MonoBehaviour
             camera.GetComponent<MicrophoneRecord>().StopRecording();
             GameObject.Find("PlayBtnColl").GetComponent<UIButton>().enabled = true;
             playing = false;
-            snd.gameObject.GetComponent<AudioSource>().Stop();
+            snd.GetComponent<AudioSource>().Stop();
             state = "stop";
             recs.GetComponent<UISprite>().spriteName = "btn_mic@3x";
             plays.GetComponent<UISprite>().spriteName = "btn_play@3x";
