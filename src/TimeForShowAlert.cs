@@ -217,7 +217,7 @@ public class TimeForShowAlert : MonoBehaviour
 			if(Time.time - time >= DeltaTime)
 			{
 				time = Time.time;
-				return TEST == true ? true : false;
+				return TEST;
 			}
 			return false;
 		}
