@@ -198,7 +198,7 @@ public class VisualizerInit : MonoBehaviour {
 				temp.GetComponent<UISprite>().alpha=0f;
 				// Stored as [row, column], so the first index matches the bar index that Update
 				// passes to VisHorGrid.
-				Obj_clone[j,i]=temp.gameObject;
+				Obj_clone[j,i]=temp;
 			}
 		}
 	}
@@ -226,7 +226,7 @@ public class VisualizerInit : MonoBehaviour {
 			temp.GetComponent<UISprite>().color=new Vector4(C_down.r*A_color,C_down.g*A_color,C_down.b*A_color,
 			                                              	C_down.a);
 			temp.GetComponent<UISprite>().alpha=0f;
-			Obj_clone[j,0]=temp.gameObject;
+			Obj_clone[j,0]=temp;
 			// The per-row brightness is kept so the Vis methods can reapply it each frame while
 			// they change the colour.
 			Vm_darker[j]=A_color;
@@ -260,7 +260,7 @@ public class VisualizerInit : MonoBehaviour {
 				temp.GetComponent<UISprite>().alpha=0f;
 				// Stored as [column, row], matching the bar index i that Update passes to
 				// VisVertGrid.
-				Obj_clone[i,j]=temp.gameObject;
+				Obj_clone[i,j]=temp;
 			}
 		}
 	}
@@ -289,7 +289,7 @@ public class VisualizerInit : MonoBehaviour {
 				V_middle(C_down.r,C_up.r,0,V_ynum)*A_color,V_middle(C_down.g,C_up.g,0,V_ynum)*A_color,V_middle(C_down.b,C_up.b,0,V_ynum)*A_color,
 				V_middle(C_down.a,C_up.a,0,V_ynum));
 			temp.GetComponent<UISprite>().alpha=0f;
-			Obj_clone[i,0]=temp.gameObject;
+			Obj_clone[i,0]=temp;
 			// The per-column brightness is reused each frame by VisVertLine.
 			Vm_darker[i]=A_color;
 		}
